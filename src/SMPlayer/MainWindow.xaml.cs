@@ -51,7 +51,7 @@ namespace SMPlayer
 			backColor = Background;
 			volumeIndicator.Value = 0;
 			
-			splashImagePng = new BitmapImage(new Uri("pack://application:,,/Img/chroma2k35.png"));
+			splashImagePng = new BitmapImage(new Uri("pack://application:,,,/Img/chroma2k35.png"));
             splash_w = splashImagePng.PixelWidth; splash_h = splashImagePng.PixelHeight;
             setSplash(false);
 
