@@ -171,10 +171,10 @@ namespace SMPlayer
                 Globals.isSessionMode = false;
                 Globals.player.selectChannelNumberOp(sel);
                 Globals.player.restartChannel();
+                isStopped = 0;
             }
             // The menu is rebuilt so the check marks follow the new selection.
             LoadChannels();
-            isStopped = 0;
         }
 
 
