@@ -96,7 +96,6 @@ namespace SMPlayer
         public void LoadChannels()
         {
             int chCount = Globals.player.getChannelCount();
-            int i;
             channelsMenu.ContextMenu.Items.Clear();
             String str;
             String[] items;
@@ -107,9 +106,8 @@ namespace SMPlayer
             // appear.
             for (int n = 0; n <= chCount+1; n++)
             {
-                i = n;
                 MenuItem item = new MenuItem();
-                if (i < chCount)
+                if (n < chCount)
                 {
                     str = Globals.player.getChannelNumberStr(n);
                     // Every channel string must contain the divider: items[0] is the name and
@@ -121,13 +119,13 @@ namespace SMPlayer
                     item.Header = items[0];
                     item.CommandParameter = n;
                 }
-                else if (i == chCount)
+                else if (n == chCount)
                 {
                     item.Header = "Create Channel";
                     item.CommandParameter = -1;
                     selCh = false;
                 }
-                else if (i == chCount + 1)
+                else if (n == chCount + 1)
                 {
                     item.Header = "Open session by ID";
                     item.CommandParameter = -2;
@@ -135,7 +133,7 @@ namespace SMPlayer
                 }
                 item.Click += new RoutedEventHandler(ChannelPicked);
                 item.IsChecked = selCh;
-                if (i == chCount)
+                if (n == chCount)
                 {
                     channelsMenu.ContextMenu.Items.Add(new Separator());
                 }
@@ -228,7 +226,7 @@ namespace SMPlayer
                 int col = -1;
                 while (controls.MoveNext())
                 {
-                    String text1, text2;
+                    String text1;
                     TextBox tb = (TextBox)controls.Current;
 
                     if (col == 1) tb.Foreground = Brushes.Black;
@@ -273,7 +271,7 @@ namespace SMPlayer
 							Globals.player.setupPublicIP(ipAddress);
 						}
 					}
-					catch (WebException x){
+					catch (WebException){
 						Globals.player.setupPublicIP("no internet");
 					}
 				}
@@ -305,7 +303,7 @@ namespace SMPlayer
             // CreateDirectory does nothing if the folder already exists. The decoder receives the
             // path with a trailing backslash.
             String tempDat = appdat+"\\Lanrezo\\SMPlayer";
-            DirectoryInfo info = Directory.CreateDirectory(tempDat);
+            Directory.CreateDirectory(tempDat);
 
             Globals.player.initializeDecoder(System.AppDomain.CurrentDomain.BaseDirectory, tempDat + "\\", ww, hh);
             readLabelVars();

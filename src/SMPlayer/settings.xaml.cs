@@ -31,7 +31,7 @@ namespace SMPlayer
 
             // Slider_ValueChanged fires only when this differs from the initial 0. A stored 0
             // leaves the XAML label "0 ms".
-            this.slide11.Value = (double)Globals.player.getSettingInt("AV_SyncAdjustMs", 0);
+            this.slide11.Value = Globals.player.getSettingInt("AV_SyncAdjustMs", 0);
 
             // The logo text box is editable only while "Show text logo" is checked. The same rule
             // is reapplied after defaults and on each click.
